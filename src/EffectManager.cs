@@ -1,0 +1,19 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class EffectManager : MonoBehaviour 
+{
+    public Transform StartPosition;
+    public Transform EndPosition;
+    public Effect EffectPrefab;
+    public Transform trans;
+
+    public void ShowEffect(int gold)
+    {
+        Effect obj = Instantiate(EffectPrefab);
+        obj.transform.SetParent(transform, false);
+        obj.SetStart(StartPosition.position, EndPosition.position, gold, gold>=0);
+        trans.SetAsLastSibling();
+    }
+
+}
