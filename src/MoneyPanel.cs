@@ -12,10 +12,11 @@ public class MoneyPanel : MonoBehaviour
 
 	public void Start ()
 	{
-
+		MyToggleGroup group = new MyToggleGroup();
 		for (int i = 0, length = Toogles.Length; i < length; i++)
 		{
 			Toggle toogle = Toogles[i];
+			group.Add(toogle);
 			toogle.onValueChanged.AddListener(onChange);
 		}
 		Toogles[0].isOn = true;
