@@ -121,7 +121,7 @@ public class DiceController : MonoBehaviour {
         }
         else
         {
-            createRequest();
+            StartCoroutine(createRequest());
         }
     }
 
