@@ -58,9 +58,9 @@ public static class Scenes
 
 	private static Transform Cube(string name) => Picture(Add<SpriteRenderer>(name), "cube").transform;
 
-	private static MusicHelper Music(int back)
+	private static MusicHelper MusicAndBackKey(int backScene)
 	{
-		Add<BackPressed>("BackPressed").IdxSceneLoad = back;
+		Add<BackPressed>("BackPressed").IdxSceneLoad = backScene;
 		var music = Add<MusicHelper>("MusicHelper");
 		music.AudioSource = music.gameObject.AddComponent<AudioSource>();
 		music.AudioClips = new[] { new AudioClip("song0", 30), new AudioClip("song1", 40), new AudioClip("song2", 50) };
@@ -69,7 +69,7 @@ public static class Scenes
 
 	private static void Menu()
 	{
-		var music = Music(-1);
+		var music = MusicAndBackKey(-1);
 		var menu = Add<MenuManager>("MenuManager");
 		menu.Music = Add<Toggle>("Music");
 		menu.Music.onValueChanged.AddListener(music.OnChange);
@@ -82,7 +82,7 @@ public static class Scenes
 	// What both game scenes hold: music, the back key, the dice and their result images.
 	private static DiceController Dice()
 	{
-		Music(0);
+		MusicAndBackKey(0);
 		var dice = Picture(Add<SpriteRenderer>("Dice"), "dia").gameObject.AddComponent<DiceController>();
 		dice.Slots = Enumerable.Range(1, 3).Select(i => Add<SpriteRenderer>("Dice" + i, dice)).ToArray();
 		dice.sprites = Sprites(Faces);
