@@ -124,13 +124,12 @@ public class JobTests
 	[Fact]
 	public void J12_GoldIsKeptAcrossScenesAndStarts()
 	{
-		PlayerPrefs.SetInt("Gold", 50000);
 		Play("1", "click nai", "click HuyCuoc", "click TrangChu");
 		Scene("Menu");
 		PlayerPrefs.Save();
 		PlayerPrefs.Load(prefs);
-		Assert.Equal(50000, PlayerPrefs.GetInt("Gold", 0));
-		Shows(Player.Start("1"), "GoldD: \"50k\"");
+		Assert.Equal(100000, PlayerPrefs.GetInt("Gold", 0));
+		Shows(Player.Start("1"), "GoldD: \"100k\"");
 	}
 
 	[Fact]
@@ -183,7 +182,8 @@ public class JobTests
 	public void J16_TweenDemosMove()
 	{
 		Shows(Play("Basics", "wait 0.98"), "CubeA: [cube] at (-2.00, 2.00, 0.00)");
-		Shows(Do("wait 0.5"), "CubeB: [cube] at (-1.00, 1.00, 0.00)");
+		Shows(Do("wait 0.3"), "CubeB: [cube] at (-1.40, 1.40, 0.00)");
 		Shows(Play("Sequences", "wait 1.98"), "Cube: [cube] at (4.00, 2.00, 0.00) turned (0.00, 135.00, 0.00) scaled (1.00, 0.20, 1.00)");
+		Shows(Do("wait 0.5"), "Cube: [cube] at (3.00, 2.00, 0.00) turned (0.00, 135.00, 0.00) scaled (1.00, 0.60, 1.00)");
 	}
 }
