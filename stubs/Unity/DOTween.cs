@@ -25,6 +25,9 @@ namespace DG.Tweening
 		internal bool relative, begun, complete;
 		internal Action onComplete;
 
+		// Tweens play as soon as they are made, as DOTween's do.
+		protected Tween() => DOTween.tweens.Add(this);
+
 		public float Duration() => duration;
 
 		internal float Span => loops < 0 ? float.PositiveInfinity : duration * loops;
@@ -67,7 +70,6 @@ namespace DG.Tweening
 		internal Tweener(Func<Vector3> getter, Action<Vector3> setter, Vector3 end, float duration, AxisConstraint axis = AxisConstraint.None, Vector3[] waypoints = null)
 		{
 			(this.getter, this.setter, this.end, this.duration, this.axis, this.waypoints) = (getter, setter, end, duration, axis, waypoints);
-			DOTween.tweens.Add(this);
 		}
 
 		internal override void Begin()
@@ -135,12 +137,7 @@ namespace DG.Tweening
 		{
 		}
 
-		public static Sequence Sequence()
-		{
-			var sequence = new Sequence();
-			tweens.Add(sequence);
-			return sequence;
-		}
+		public static Sequence Sequence() => new Sequence();
 
 		public static Tweener To(Func<Vector3> getter, Action<Vector3> setter, Vector3 endValue, float duration) => new Tweener(getter, setter, endValue, duration);
 

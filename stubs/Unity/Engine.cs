@@ -27,8 +27,6 @@ namespace UnityEngine
 						object value = field.GetValue(copy);
 						if (value is Object o && map.ContainsKey(o))
 							field.SetValue(copy, map[o]);
-						else if (value is Object[] array && array.Any(map.ContainsKey))
-							field.SetValue(copy, array.Select(e => map.GetValueOrDefault(e, e)).ToArray());
 					}
 			return (T)map[original];
 		}
