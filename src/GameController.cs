@@ -80,6 +80,7 @@ public class GameController : MonoBehaviour {
             addNewGold(totalGoldForAn);
         else
         {
+            saveGold();
             EffectManager.ShowEffect(0);
             if (_gold == 0)
             {

@@ -130,6 +130,12 @@ public class JobTests
 		PlayerPrefs.Load(prefs);
 		Assert.Equal(100000, PlayerPrefs.GetInt("Gold", 0));
 		Shows(Player.Start("1"), "GoldD: \"100k\"");
+		Do("click nai");
+		Open(1, 1, 1);
+		Open(1, 1, 1);
+		PlayerPrefs.Save();
+		PlayerPrefs.Load(prefs);
+		Assert.Equal(99000, PlayerPrefs.GetInt("Gold", 0));
 	}
 
 	[Fact]
