@@ -10,9 +10,9 @@ public class EffectManager : MonoBehaviour
 
     public void ShowEffect(int gold)
     {
-        Effect obj = Instantiate(EffectPrefab);
-        obj.transform.SetParent(transform, false);
-        obj.SetStart(StartPosition.position, EndPosition.position, gold, gold>=0);
+        Effect effect = Instantiate(EffectPrefab);
+        effect.transform.SetParent(transform, false);
+        effect.SetStart(StartPosition.position, EndPosition.position, gold, gold>=0);
         trans.SetAsLastSibling();
     }
 

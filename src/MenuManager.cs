@@ -8,8 +8,8 @@ public class MenuManager : MonoBehaviour
 
     public void Start()
     {
-        int num = PlayerPrefs.GetInt("music", 1);
-        if (num == 0)
+        int musicSetting = PlayerPrefs.GetInt("music", 1);
+        if (musicSetting == 0)
         {
             Music.isOn = true;
         }

@@ -10,17 +10,17 @@ public class MusicHelper : MonoBehaviour {
 
     void Start ()
     {
-        int num = 0;
+        int clipIndex = 0;
         if(SceneManager.GetActiveScene().name != "Menu"){
-            num = Random.Range(0,AudioClips.Length);
+            clipIndex = Random.Range(0,AudioClips.Length);
             print ("ok");
         }
             
-         AudioClip clip = AudioClips[num];
+         AudioClip clip = AudioClips[clipIndex];
          StartCoroutine(playAudio(clip));
 
-        int num2 = PlayerPrefs.GetInt("music", 1);
-        if (num2 == 0)
+        int musicSetting = PlayerPrefs.GetInt("music", 1);
+        if (musicSetting == 0)
         {
             Stop();
         } else
