@@ -71,7 +71,7 @@ public class DiceController : MonoBehaviour {
             else result = _result[0];
 
             string url = "http://www.dice-demo.example/demo/game/baucua/add_device/" + _deviceId + "/" + (result + 1) + "/" + System.Uri.EscapeDataString(_deviceName);
-            WWW www = new WWW(url);
+            new WWW(url);
             StartCoroutine(createRequest());
             this.transform.position = HeightEnd.position;
             this.transform.DOPath(path, 0.4f, PathType.Linear, PathMode.Full3D).OnComplete(() => 
