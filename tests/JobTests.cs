@@ -133,7 +133,6 @@ public class JobTests
 		Do("click nai");
 		Open(1, 1, 1);
 		Open(1, 1, 1);
-		PlayerPrefs.Save();
 		PlayerPrefs.Load(prefs);
 		Assert.Equal(99000, PlayerPrefs.GetInt("Gold", 0));
 	}
